@@ -32,7 +32,8 @@ namespace JaldaFen
                 try { if (File.Exists(oldPath)) File.Delete(oldPath); } catch { }
                 if (!File.Exists(newPath)) return;
                 File.Move(current, oldPath);   // rename the running exe out of the way
-                File.Move(newPath, current);
+                try { File.Move(newPath, current); }
+                catch { File.Delete(current); File.Move(oldPath, current); return; }   // put the running exe back
                 Process.Start(new ProcessStartInfo
                 {
                     FileName = current,
